@@ -425,9 +425,9 @@ public class MatchGameFillSolver : MatchGameSolver
             }
         }
 
-        // Starts at index 1. Since markPowerupFills adds the base last, index 0 is the first
-        // neighbor found, not the tapped cell.
-        for (int i = 1; i < markCount; ++i)
+        // markPowerupFills adds the base last, so the loop stops before it: every partner
+        // collapses into the tapped cell.
+        for (int i = 0; i < markCount - 1; ++i)
         {
             grid.collapseCells(markedTiles[i].gridPos, cell, MatchGameGrid.RefillLength.Medium, true);
         }
