@@ -59,7 +59,7 @@ public static class DemoScene
         view.scoreText.text = "0";
         view.movesText = child(viewGo, "moves text").AddComponent<Text>();
         view.timeText = child(viewGo, "time text").AddComponent<Text>();
-        view.timeLimit = 125f;
+        view.timeLimit = 122f;
         view.fxParent = child(viewGo, "score").transform;
         view.fxParentCombo = child(viewGo, "combo").transform;
         view.fxParentBonus = child(viewGo, "bonus").transform;

@@ -161,11 +161,11 @@ public class JobTests
         StringWriter console = Board.capture();
         MatchGame game = DemoScene.build();
 
-        Board.frames(1000, () => Time.timeSinceLevelLoad > 5.95f);
+        Board.frames(1000, () => Time.timeSinceLevelLoad > 2.95f);
         Assert.Equal("2:00", game.timerView.timeText.text);
         Assert.DoesNotContain("[trigger warnTime]", console.ToString());
 
-        Board.frames(1000, () => Time.timeSinceLevelLoad > 6.05f);
+        Board.frames(1000, () => Time.timeSinceLevelLoad > 3.05f);
         Assert.Equal("1:59", game.timerView.timeText.text);
         Assert.Contains("[trigger warnTime]", console.ToString());
     }
