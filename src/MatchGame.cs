@@ -77,6 +77,6 @@ public class MatchGame : MonoBehaviour, IMatchScoreDelegate
     public void scoreFill(int fills, MatchShapeModel.Type type, Vector3 atPos)
     {
         score += fills * pointsPerTile;
-        timerView.setMatchScore(score, atPos, fills >= MatchGameFillSolver.fillsToPopwerupBolt);
+        timerView.setMatchScore(score, atPos, fills >= MatchGameFillSolver.fillsToPowerupRocket);
     }
 }

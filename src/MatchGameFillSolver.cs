@@ -11,12 +11,12 @@ public class MatchGameFillSolver : MatchGameSolver
 {
     /// <summary>
     /// Static, so changing these affects every solver instance. The checks below test the largest
-    /// threshold first, so they only work while Atom &gt; Bomb &gt; Bolt: 5–6 tiles give a rocket,
+    /// threshold first, so they only work while Spinner &gt; Bomb &gt; Rocket: 5–6 tiles give a rocket,
     /// 7–8 a bomb, 9 or more a spinner.
     /// </summary>
-    public static int fillsToPopwerupBolt = 5;
-    public static int fillsToPopwerupBomb = 7;
-    public static int fillsToPopwerupAtom = 9;
+    public static int fillsToPowerupRocket = 5;
+    public static int fillsToPowerupBomb = 7;
+    public static int fillsToPowerupSpinner = 9;
 
     List<MatchTile> markedTiles = new List<MatchTile>();
     Queue<Vector2Int> visits = new Queue<Vector2Int>(64);
@@ -255,7 +255,7 @@ public class MatchGameFillSolver : MatchGameSolver
     }
 
     /// <summary>
-    /// With fewer than fillsToPopwerupBolt tiles, every tile is marked with None.
+    /// With fewer than fillsToPowerupRocket tiles, every tile is marked with None.
     /// </summary>
     void applyMarkedTileDecals()
     {
@@ -263,15 +263,15 @@ public class MatchGameFillSolver : MatchGameSolver
 
         int fills = markedTiles.Count;
 
-        if (fills >= fillsToPopwerupAtom)
+        if (fills >= fillsToPowerupSpinner)
         {
             pup = MatchShapeModel.PowerupType.Spinner;
         }
-        else if (fills >= fillsToPopwerupBomb)
+        else if (fills >= fillsToPowerupBomb)
         {
             pup = MatchShapeModel.PowerupType.Bomb;
         }
-        else if (fills >= fillsToPopwerupBolt)
+        else if (fills >= fillsToPowerupRocket)
         {
             pup = MatchShapeModel.PowerupType.RocketX;
         }
@@ -531,8 +531,8 @@ public class MatchGameFillSolver : MatchGameSolver
             // Every group is scored, whether or not it makes a power-up.
             scoreDelegate.scoreFill(fills, hitTile.model.type, hitTile.getPosition());
 
-            // While Bolt is the smallest threshold, this reduces to fills >= fillsToPopwerupBolt.
-            if (fills >= fillsToPopwerupAtom || fills >= fillsToPopwerupBomb || fills >= fillsToPopwerupBolt)
+            // While Rocket is the smallest threshold, this reduces to fills >= fillsToPowerupRocket.
+            if (fills >= fillsToPowerupSpinner || fills >= fillsToPowerupBomb || fills >= fillsToPowerupRocket)
             {
                 for (int i = 0; i < fills; ++i)
                 {
@@ -541,15 +541,15 @@ public class MatchGameFillSolver : MatchGameSolver
                     grid.collapseCells(markedTiles[i].gridPos, cellTapped, refillLen, true);
                 }
 
-                if (fills >= fillsToPopwerupAtom)
+                if (fills >= fillsToPowerupSpinner)
                 {
                     yield return grid.spawnPowerupTile(cellTapped, hitTile.model.type, MatchShapeModel.PowerupType.Spinner);
                 }
-                else if (fills >= fillsToPopwerupBomb)
+                else if (fills >= fillsToPowerupBomb)
                 {
                     yield return grid.spawnPowerupTile(cellTapped, hitTile.model.type, MatchShapeModel.PowerupType.Bomb);
                 }
-                else if (fills >= fillsToPopwerupBolt)
+                else if (fills >= fillsToPowerupRocket)
                 {
                     // Rocket orientation is a coin flip between RocketX and RocketY.
                     // markTilePowerupFills always previews RocketX.
