@@ -387,7 +387,7 @@ public class MatchGameFillSolver : MatchGameSolver
         // blocked or not a power-up.
         if (markCount <= 0) return false;
 
-        int noboms = 0;
+        int bombs = 0;
         int spinners = 0;
         int rockets = 0;
 
@@ -412,7 +412,7 @@ public class MatchGameFillSolver : MatchGameSolver
                 case MatchShapeModel.PowerupType.Bomb:
                 case MatchShapeModel.PowerupType.DoubleBomb:
                     {
-                        noboms++;
+                        bombs++;
                         break;
                     }
                 // Every type not listed above counts as a rocket, including plain rockets and the
@@ -438,7 +438,7 @@ public class MatchGameFillSolver : MatchGameSolver
             {
                 pupType = MatchShapeModel.PowerupType.DoubleSpinner;
             }
-            else if (noboms != 0)
+            else if (bombs != 0)
             {
                 pupType = MatchShapeModel.PowerupType.SpinnerBomb;
             }
@@ -451,9 +451,9 @@ public class MatchGameFillSolver : MatchGameSolver
                 pupType = MatchShapeModel.PowerupType.Spinner;
             }
         }
-        else if (noboms != 0)
+        else if (bombs != 0)
         {
-            if (noboms >= 2)
+            if (bombs >= 2)
             {
                 pupType = MatchShapeModel.PowerupType.DoubleBomb;
             }

@@ -245,14 +245,14 @@ public class MatchTimerView : GameTimerView, ITimerViewDelegate
       }));
    }
 
-   public void warnMoves(int moves, int moveLimt, Vector3 startPos)
+   public void warnMoves(int moves, int moveLimit, Vector3 startPos)
    {
-      if (moveLimt <= 0)
+      if (moveLimit <= 0)
       {
          return;
       }
 
-      int warnMoveTarget = moveLimt - moves;
+      int warnMoveTarget = moveLimit - moves;
       switch (warnMoveTarget)
       {
       case 10:
