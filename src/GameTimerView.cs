@@ -98,5 +98,5 @@ public abstract class GameTimerView : MonoBehaviour
         }
     }
 
-    protected abstract void animateDeltaEffectStaticSpring(GameObject go, Graphic got, float delay, Vector3 fromPos);
+    protected abstract void animateDeltaEffectStaticSpring(GameObject go, Graphic graphic, float delay, Vector3 fromPos);
 }

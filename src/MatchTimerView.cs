@@ -159,8 +159,8 @@ public class MatchTimerView : GameTimerView, ITimerViewDelegate
       }
 
       GameObject go = spawnScoreAdd(isCombo);
-      Graphic got = setText(go, deltaSymbol);
-      got.color = deltaColor;
+      Graphic graphic = setText(go, deltaSymbol);
+      graphic.color = deltaColor;
 
       // check to throttle timing
       float delay = 0;
@@ -174,18 +174,18 @@ public class MatchTimerView : GameTimerView, ITimerViewDelegate
 
       if (isCombo)
       {
-         animateDeltaEffectCombo(go, got, delay, atPos);
+         animateDeltaEffectCombo(go, graphic, delay, atPos);
       }
       else
       {
-         animateDeltaEffectStaticSpring(go, got, delay, atPos);
+         animateDeltaEffectStaticSpring(go, graphic, delay, atPos);
       }
 
       currentScore = newScore;
       return delta;
    }
 
-   protected override void animateDeltaEffectStaticSpring(GameObject go, Graphic got, float delay, Vector3 fromPos)
+   protected override void animateDeltaEffectStaticSpring(GameObject go, Graphic graphic, float delay, Vector3 fromPos)
    {
       float curAngle = damageAngle * Mathf.Deg2Rad;
       damageAngle += damageAngleStep;
@@ -205,17 +205,17 @@ public class MatchTimerView : GameTimerView, ITimerViewDelegate
       StartCoroutine(Anims.scale(go.transform, scoreScaleMin, scoreScaleMax, scoreScaleTime, delay, scoreScaleMode));
       StartCoroutine(Anims.move(go.transform, posA, posB, scoreAnimTime, delay, posMode, null));
 
-      StartCoroutine(Anims.fadeIn(got, scoreFadeTime, delay, Anims.Modes.EaseInOut, delegate
+      StartCoroutine(Anims.fadeIn(graphic, scoreFadeTime, delay, Anims.Modes.EaseInOut, delegate
       {
          float delayOut = scoreAnimTime - scoreFadeTime;
-         StartCoroutine(Anims.fadeOut(got, scoreFadeTime, delayOut, Anims.Modes.EaseIn, delegate
+         StartCoroutine(Anims.fadeOut(graphic, scoreFadeTime, delayOut, Anims.Modes.EaseIn, delegate
                 {
                    go.SetActive(false);
                 }));
       }));
    }
 
-   protected void animateDeltaEffectCombo(GameObject go, Graphic got, float delay, Vector3 fromPos)
+   protected void animateDeltaEffectCombo(GameObject go, Graphic graphic, float delay, Vector3 fromPos)
    {
       float curAngle = damageAngle * Mathf.Deg2Rad;
       damageAngle += damageAngleStep;
@@ -235,10 +235,10 @@ public class MatchTimerView : GameTimerView, ITimerViewDelegate
       StartCoroutine(Anims.scale(go.transform, scoreComboScaleMin, scoreComboScaleMax, scoreComboScaleTime, delay, scoreComboScaleMode));
       StartCoroutine(Anims.move(go.transform, posA, posB, scoreComboAnimTime, delay, posMode, null));
 
-      StartCoroutine(Anims.fadeIn(got, scoreComboFadeTime, delay, Anims.Modes.EaseInOut, delegate
+      StartCoroutine(Anims.fadeIn(graphic, scoreComboFadeTime, delay, Anims.Modes.EaseInOut, delegate
       {
          float delayOut = scoreComboAnimTime - scoreComboFadeTime;
-         StartCoroutine(Anims.fadeOut(got, scoreComboFadeTime, delayOut, Anims.Modes.EaseIn, delegate
+         StartCoroutine(Anims.fadeOut(graphic, scoreComboFadeTime, delayOut, Anims.Modes.EaseIn, delegate
                 {
                    go.SetActive(false);
                 }));
