@@ -90,7 +90,7 @@ public class MatchTileSpawner : MonoBehaviour
       }
 
       randomChannels = new SeededRandomSequence[10];
-      for (int i = 0; i < 10; i++)
+      for (int i = 0; i < randomChannels.Length; i++)
       {
          randomChannels[i] = new SeededRandomSequence(randomPoolSize);
       }
@@ -99,7 +99,7 @@ public class MatchTileSpawner : MonoBehaviour
 
    public void resetRandomSeeds()
    {
-      for (int i = 0; i < 10; i++)
+      for (int i = 0; i < randomChannels.Length; i++)
       {
          randomChannels[i].setSeed(MultiplayerModel.Random.ValueInt());
       }
