@@ -227,7 +227,6 @@ public class MatchTileSpawner : MonoBehaviour
 
    public MatchTile spawnShape(int typeIndex, MatchShapeModel.PowerupType powerupType)
    {
-      GameObject prefab;
       MatchShapeModel model;
       switch (powerupType)
       {
@@ -257,9 +256,7 @@ public class MatchTileSpawner : MonoBehaviour
          model = shapesBase[typeIndex];
          break;
       }
-      prefab = model.tilePrefab;
-
-      MatchTile tile = prefabPool.getInstance(prefab).GetComponentInChildren<MatchTile>();
+      MatchTile tile = prefabPool.getInstance(model.tilePrefab).GetComponentInChildren<MatchTile>();
       tile.setModel(model);
       return tile;
    }
